@@ -8,6 +8,7 @@ public class AndroidCustomAPI : MonoBehaviour
     public static AndroidCustomAPI instance = null;
     void Awake()
     {
+        instance = this;
         gameObject.name = GetType().ToString();
         //场景切换时不销毁
         Object.DontDestroyOnLoad(this);
@@ -21,7 +22,7 @@ public class AndroidCustomAPI : MonoBehaviour
         if (ret)
         {
             Debug.Log("");
-            EndGameUI.Instance.PlayAni(true);
+            EndGameUI.Instance.OnReviveResult(true);
         }
         ret = adtype.Equals("Pay_success");
         if (ret)

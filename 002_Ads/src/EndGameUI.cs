@@ -11,6 +11,18 @@ public class EndGameUI : MonoBehaviour
 	public GameObject retryButton;
 
 	bool showRevive = true;
+
+	void OnEnable(){
+		scoreBestLabel.text = Main.scoreBest.ToCurrency();
+		// The revive is offered once a run.
+		reviveButton.gameObject.SetActive(showRevive && !GameStats.revived);
+	}
+
+	public void ReviveYes(){
+		DalmevanSauce.ShowRewardedVideo(OnReviveResult);
+		SoundBase.PlayOneShot(SoundBase.Instance.click);
+		TapticManager.Impact(ImpactFeedback.Light);
+	}
     
 	public void Retry()
     {

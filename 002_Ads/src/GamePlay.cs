@@ -122,6 +122,7 @@ public class GamePlay : MonoBehaviour
     void Start()
     {
         UpdateSkin();
+        Reset();
     }
 
     public void UpdateSkin()

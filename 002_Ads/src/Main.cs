@@ -138,6 +138,7 @@ public class Main : MonoBehaviour
         Input.multiTouchEnabled = false;
         Application.targetFrameRate = 60;
         DG.Tweening.DOTween.Init();
+        Module.InitAndroidCustomAPI();
     }
 
     void Awake()

@@ -89,7 +89,7 @@ public class ProgressBar : MonoBehaviour
 			scoreLabel.text += " <size=30><color=#36C5FFFF>x" + 2;
     }
 
-    public void UpdateProgress(float percentage, bool animated)
+    public void UpdateProgress(float percentage, bool animated = true)
     {
         // Keeps both the fill amount and the gradient lookup within 0..1.
         percentage = Mathf.Clamp(percentage, 0, 1);

@@ -19,6 +19,7 @@ public class UI : MonoBehaviour {
 
     private void Awake() {
         Instance = this;
+        dailyRewards.Check();
     }
 
     public void Play() {

@@ -10,6 +10,15 @@ namespace Dalmevan.Sauce.Internal.Ads.MopubMediation
         /// </summary>
         private bool _shown;
 
+        public MopubInterstitial(string adUnit, bool autofetch) : base("Mopub", adUnit, autofetch)
+        {
+            MoPubWrapper.LoadInterstitialPluginsForAdUnits(adUnit);
+
+            RegisterEvents();
+
+            AutoFetch();
+        }
+
         protected override void Fetch()
         {
             base.Fetch();
