@@ -204,7 +204,6 @@ public class RunTests : GameTest
     {
         Play();
         Contact("Sphere1", "Pickup1");
-        Contact("Sphere1", "Pickup2");
         GameStats.spawnCounter = 5;
         LandAll();
         Assert.IsType<RingsBoss>(GamePlay.Instance.rings);

@@ -13,8 +13,8 @@ public class RingCollider : MonoBehaviour {
         // A sphere counts as in the ring only within 2.5 units of the ring's center. Otherwise it
         // is a miss.
         if(Vector3.Distance(sphere.transform.position, ringBase.ring.position) < 2.5f) {
-            GamePlay.Instance.player.HitRingIn();
             ringBase.Hit(sphere.transform.position);
+            GamePlay.Instance.player.HitRingIn();
             sphere.ExplodeIn(false);
         } else {
             GamePlay.Instance.player.MissRingIn();

@@ -59,7 +59,14 @@ namespace UnityEngine
             if (!destroyed && !isKinematic && go.activeInHierarchy)
             {
                 velocity += a * dt;
-                transform.position += velocity * dt;
+                Vector3 p = transform.position + velocity * dt;
+                // No collision detection here: the platforms' floor at y 0 holds falling bodies up.
+                if (p.y < 0 && velocity.y < 0)
+                {
+                    p.y = 0;
+                    velocity = new Vector3(velocity.x, 0, velocity.z);
+                }
+                transform.position = p;
             }
         }
     }
