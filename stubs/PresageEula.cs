@@ -6,7 +6,6 @@ public static class PresageEula
     public interface IEulaHandler
     {
         void OnEulaFound();
-        void OnEulaNotFound();
         void OnEulaClosed();
     }
 

@@ -13,7 +13,6 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
         long value { get; set; }
     }
 
@@ -59,7 +58,7 @@ namespace UnityEngine
         public static void LoadScores(string board, Action<IScore[]> callback)
         {
             long best;
-            IScore[] scores = _best.TryGetValue(board, out best) ? new IScore[] { new Score { leaderboardID = board, value = best } } : new IScore[0];
+            IScore[] scores = _best.TryGetValue(board, out best) ? new IScore[] { new Score { value = best } } : new IScore[0];
             Console.WriteLine("[social] scores loaded from " + board + ": " + scores.Length);
             if (callback != null)
             {
@@ -81,7 +80,6 @@ namespace UnityEngine
 
         private class Score : IScore
         {
-            public string leaderboardID { get; set; }
             public long value { get; set; }
         }
 

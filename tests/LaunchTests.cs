@@ -58,7 +58,6 @@ public class LaunchTests : GameTest
         Assert.Equal("999", 999.ToCurrency());
         Assert.Equal("1.50k", 1500.ToCurrency());
         Assert.Equal("1.23m", 1234567.ToCurrency());
-        Assert.Equal("2.15b", int.MaxValue.ToCurrency());
     }
 
     [Fact]

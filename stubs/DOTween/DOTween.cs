@@ -11,7 +11,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum UpdateType { Normal, Fixed }
+    public enum UpdateType { Fixed }
 
     public enum RotateMode { Fast, LocalAxisAdd }
 

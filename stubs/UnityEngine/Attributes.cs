@@ -34,7 +34,6 @@ namespace UnityEngine
 
     public enum RuntimeInitializeLoadType
     {
-        AfterSceneLoad,
         BeforeSceneLoad
     }
 
@@ -51,7 +50,6 @@ namespace UnityEngine
 
     public enum HideFlags
     {
-        None = 0,
         HideAndDontSave = 61
     }
 }
@@ -60,8 +58,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 }
 

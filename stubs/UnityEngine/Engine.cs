@@ -231,7 +231,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float smoothDeltaTime => deltaTime;
-        public static float time => (float)Engine.now;
         public static float timeScale { get; set; } = 1f;
     }
 }

@@ -26,9 +26,7 @@ namespace UnityEngine
         internal static bool IsNull(Object o) => o is null || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public static void Destroy(Object obj, float t = 0f) => Engine.ScheduleDestroy(obj, t);
-        public static Object Instantiate(Object original) => Clone(original, null, null, default);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, default);

@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
         Acceleration
     }
 
@@ -114,8 +113,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class ParticleSystemRenderer : Renderer

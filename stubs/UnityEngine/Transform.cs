@@ -46,21 +46,6 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        /// <summary>A child by name ("a/b" walks down).</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t is null)
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
