@@ -3,10 +3,22 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
+int width = 1080, height = 1920;
+NumberStyles whole = NumberStyles.None;
+CultureInfo inv = CultureInfo.InvariantCulture;
+if (args.Length > 0 && !(args.Length == 2 && int.TryParse(args[0], whole, inv, out width) && int.TryParse(args[1], whole, inv, out height) && width > 0 && height > 0))
+{
+    Console.WriteLine("usage: dotnet run --project example [-- WIDTH HEIGHT] (two positive whole numbers); starting at 1080 1920");
+    width = 1080;
+    height = 1920;
+}
+
 GameScene scene = null;
-Engine.Start(() => scene = GameScene.Load());
+Engine.Start(() => scene = GameScene.Load(width, height));
 Engine.Frame(1f / 60f);
 Console.WriteLine(scene.Describe());
+Console.WriteLine("camera: field of view " + scene.camera.fieldOfView.ToString(inv) + " | canvas match " + scene.canvasScaler.matchWidthOrHeight.ToString(inv)
+    + " | score label y " + scene.progressBar.scoreLabel.GetComponent<RectTransform>().anchoredPosition.y.ToString(inv));
 
 string line;
 while ((line = Console.ReadLine()) != null)
