@@ -168,6 +168,22 @@ public class RunTests : GameTest
         scene.Wait(1f);
         Assert.Equal(GamePlay.Instance.feverColor.b, GamePlay.Instance.sphereColorMaterial.color.b, 3);
         Assert.True(GamePlay.Instance.player.isMoving);
+        LandAll();
+        Assert.All(scene.Spheres(), sphere => Assert.False(sphere.rigid.useGravity));
+    }
+
+    [Fact]
+    public void ManySpheresInBringTheHarderRings()
+    {
+        Main.level = 2;
+        Play();
+        GameStats.spheresIn = 30;
+        for (int i = 0; i < 10; i++)
+        {
+            GameStats.spawnCounter = 1;
+            LandAll();
+            Assert.InRange(GamePlay.Instance.rings.index, 3, 5);
+        }
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Dalmevan.Sauce;
 using Dalmevan.Sauce.Internal.Ads;
+using Dalmevan.Sauce.Internal.Ads.MopubMediation;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,12 @@ public class SauceTests : GameTest
         DalmevanSauce.ShowRewardedVideo(results.Add);
         Assert.Equal(new[] { true }, results);
         Assert.True(MoPubAndroid.HasRewardedVideo("rewarded-video-unit"));
+
+        MopubRewardedVideo manual = new MopubRewardedVideo("manual-unit", false);
+        Assert.False(manual.IsLoaded());
+        manual.Fetch();
+        Assert.True(manual.IsLoaded());
+        manual.Destroy();
     }
 
     [Fact]

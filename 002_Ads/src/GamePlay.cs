@@ -129,6 +129,10 @@ public class GamePlay : MonoBehaviour
     {
         // A new material is created from the chosen skin, so tweening its colour for fever never
         // changes the shared skin asset.
+        if (sphereColorMaterial != null)
+        {
+            Destroy(sphereColorMaterial);
+        }
         sphereColorMaterial = new Material(skins[Main.skin]);
         normalColor = sphereColorMaterial.color;
         normalColorOrigin = normalColor;
@@ -298,10 +302,6 @@ public class GamePlay : MonoBehaviour
         {
             player.CreateSpheres(GameStats.spheresIn, false);
         }
-        // spheresIn is cleared here, before the ring range is chosen below, so the spheresIn
-        // thresholds that follow always see zero.
-        GameStats.spheresIn = 0;
-
         GameStats.spawnCounter++;
         int ringIndexMin = 0;
         int ringIndexMax = ring_prefabs.Length;
@@ -312,7 +312,7 @@ public class GamePlay : MonoBehaviour
                 ringIndexMax = 0;
             }
             //First Encounter with roller
-            else if (GameStats.spheresIn > 25)
+            else if (GameStats.spheresIn > 25 && GameStats.spheresIn <= 35)
             {
                 ringIndexMin = 1;
                 ringIndexMax = ring_prefabs.Length - 2;
@@ -323,11 +323,11 @@ public class GamePlay : MonoBehaviour
                 ringIndexMax = ring_prefabs.Length;
             }
         }
-        else if (GameStats.spheresIn > 10)
+        else if (GameStats.spheresIn > 10 && GameStats.spheresIn <= 20)
         {
             ringIndexMin = 1;
         }
-        else if (GameStats.spheresIn > 20)
+        else if (GameStats.spheresIn > 20 && GameStats.spheresIn <= 30)
         {
             ringIndexMin = 2;
         }
@@ -335,6 +335,7 @@ public class GamePlay : MonoBehaviour
         {
             ringIndexMin = 3;
         }
+        GameStats.spheresIn = 0;
 
         // The platform after spawnCounterMax is the boss stage. With the default maximum of 5, the
         // boss is the sixth platform.

@@ -36,8 +36,8 @@ public class Gem : MonoBehaviour {
 			//are spawning prefab and saving it refernece
 			TextMeshPro plus = Object.Instantiate(plusGem_prefab, Camera.main.transform.position + new Vector3(1.25f, 3.25f, 10f), Quaternion.identity).GetComponent<TextMeshPro>();
 
-			// Change diamond text accoridng to level
-			plus.text = "+" + (1 + Main.level).ToString();
+			// Change diamond text accoridng to level, doubled in fever
+			plus.text = "+" + ((1 + Main.level) * (GameStats.isFever ? 2 : 1)).ToString();
 			plus.transform.localScale = Vector3.zero;
 
 			//Are Scaling gameobject

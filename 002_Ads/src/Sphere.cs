@@ -46,6 +46,7 @@ public class Sphere : MonoBehaviour {
 		rigid.ResetInertiaTensor();
 		rigid.velocity = Vector3.zero;
 		rigid.angularVelocity = Vector3.zero;
+		rigid.useGravity = false;
 		// Turning kinematic on and then off clears any physics state carried over from the pool.
 		rigid.isKinematic = true;
 		rigid.isKinematic = false;

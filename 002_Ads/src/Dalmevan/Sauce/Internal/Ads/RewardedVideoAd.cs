@@ -45,7 +45,7 @@ namespace Dalmevan.Sauce.Internal.Ads
         /// Call 'Fetch' while no ad is loaded.
         /// Load a new rewarded video ad that will be available after it gets fetched.
         /// </summary>
-        protected virtual void Fetch()
+        public virtual void Fetch()
         {
             DebugLog("Fetch");
             _loaded = false;

@@ -21,7 +21,7 @@ namespace Dalmevan.Sauce.Internal.Ads.MopubMediation
             AutoFetch();
         }
 
-        protected override void Fetch()
+        public override void Fetch()
         {
             base.Fetch();
 
