@@ -17,25 +17,20 @@ public class AndroidCustomAPI : MonoBehaviour
     public void OnRewardCall(string adtype)
     {
         Debug.Log("pay_ AndroidCustomAPI.OnRewardCallback(), adtype is "+adtype);
-        bool ret = false;
-        ret = adtype.Equals("Revive");
-        if (ret)
+        if (adtype.Equals("Revive"))
         {
             Debug.Log("");
             EndGameUI.Instance.OnReviveResult(true);
         }
-        ret = adtype.Equals("Pay_success");
-        if (ret)
+        if (adtype.Equals("Pay_success"))
         {
             Debug.Log("");
             DalmevanSauce.EnablePremium();
         }
-        ret = adtype.Equals("Golden");
-        if (ret)
+        if (adtype.Equals("Golden"))
             Debug.Log("");
 
-        ret = adtype.Equals("Golden");
-        if (ret)
+        if (adtype.Equals("Golden"))
             Debug.Log("");
 
     }

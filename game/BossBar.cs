@@ -50,7 +50,7 @@ public class BossBar : MonoBehaviour
         }
 
         // The bar drains from full: 1 of 3 hits leaves 0.67.
-        float amount = Mathf.Clamp(1f - (float)currentAmount / (float)maxAmount, 0f, 1f);
+        float amount = Mathf.Clamp(1f - (float)currentAmount / maxAmount, 0f, 1f);
 
         if (animated)
         {

@@ -9,7 +9,6 @@ public class CameraFix : MonoBehaviour
 
     void Start()
     {
-		float width = main.pixelWidth;
 		// Narrower than 1:2 counts as a tall screen, and gets a wider field of view and more
 		// height-driven UI scaling.
 		if(main.aspect < 0.5f)

@@ -175,8 +175,7 @@ public class GamePlay : MonoBehaviour
             // Seeding with level plus spawnCounter gives each platform of a level the same colour
             // on every run. The hue stays within 0.2 to 0.7.
             System.Random r = new System.Random(Main.level + GameStats.spawnCounter);
-            Color c = Color.HSVToRGB(0.2f + (float)r.NextDouble() * 0.5f, 0.65f, 0.85f);
-            GameStats.color = c;
+            GameStats.color = Color.HSVToRGB(0.2f + (float)r.NextDouble() * 0.5f, 0.65f, 0.85f);
         }
 
     }
@@ -263,7 +262,7 @@ public class GamePlay : MonoBehaviour
         mainCamera.transform.position = new Vector3(0, 2.5f, -5.5f + GameStats.spawnCounter * 48f);
         GameStats.ResetRevive();
         ProgressBar.Instance.Reset();
-        ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / (float)GameStats.spawnCounterMax, false);
+        ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / GameStats.spawnCounterMax, false);
         CreateBulk();
 
         if (isFever)
@@ -362,8 +361,7 @@ public class GamePlay : MonoBehaviour
     {
         speedParticles.Stop();
         // Passing through a funnel ring always counts as a miss, which breaks the fever streak.
-        bool isRingsFunnel = rings is RingsFunnel;
-        if (isRingsFunnel)
+        if (rings is RingsFunnel)
         {
             GameStats.ringMissed = true;
             GameStats.feverCounter = 0;
@@ -445,7 +443,7 @@ public class GamePlay : MonoBehaviour
             }
             else if (GameStats.spawnCounter <= GameStats.spawnCounterMax)
             {
-                ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / (float)GameStats.spawnCounterMax);
+                ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / GameStats.spawnCounterMax);
                 MoveToNextPlatform();
             }
             else if (GameStats.isFinish && BossBar.Instance.isDone)

@@ -13,8 +13,7 @@ public class Gem : MonoBehaviour {
 	public MeshRenderer mesh;
 
 	private void Start () {
-        Vector3 rot = Vector3.forward * 360f;
-		mesh.transform.DOLocalRotate(rot, 2.5f, RotateMode.LocalAxisAdd).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
+		mesh.transform.DOLocalRotate(Vector3.forward * 360f, 2.5f, RotateMode.LocalAxisAdd).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
 		mesh.transform.DOLocalMoveY(0.5f, 0.5f).SetLoops(-1, LoopType.Yoyo);
 	}
 

@@ -17,7 +17,7 @@ public class Main : MonoBehaviour
         {
             // Creates its own GameObject on first access, so no scene needs to contain one.
             if (_Instance == null)
-                _Instance = new GameObject("Main").AddComponent<Main>().GetComponent<Main>();
+                _Instance = new GameObject("Main").AddComponent<Main>();
 
             return _Instance;
         }
@@ -97,7 +97,7 @@ public class Main : MonoBehaviour
     {
         get
         {
-            int @default = 00;
+            int @default = 0;
             int i = PlayerPrefs.GetInt("diamonds", @default);
             if (i == @default)
                 return i;
@@ -121,9 +121,7 @@ public class Main : MonoBehaviour
         get { return PlayerPrefs.GetInt("vibrate", 1) == 1; }
         set
         {
-            int i = value ? 1 : 0;
-
-            PlayerPrefs.SetInt("vibrate", i);
+            PlayerPrefs.SetInt("vibrate", value ? 1 : 0);
             PlayerPrefs.Save();
         }
     }
@@ -172,9 +170,7 @@ public class Main : MonoBehaviour
         // When the player is not signed in, nothing is sent and the score is not kept for later.
         if (Social.localUser.authenticated)
         {
-            string leadboard = "sk.lanvemex.skeeball.score";
-            // Cast to long because Social.ReportScore takes a long.
-            Social.ReportScore((long)GameStats.score, leadboard, null);
+            Social.ReportScore(GameStats.score, "sk.lanvemex.skeeball.score", null);
         }
     }
 
@@ -182,8 +178,7 @@ public class Main : MonoBehaviour
     {
         if (Social.localUser.authenticated)
         {
-            string leadboard = "sk.lanvemex.skeeball.level";
-            Social.ReportScore((long)level, leadboard, null);
+            Social.ReportScore(level, "sk.lanvemex.skeeball.level", null);
         }
     }
 }

@@ -92,8 +92,7 @@ internal class Module {
         AndroidJNIHelper.debug = false;
         using (AndroidJavaClass jc = new AndroidJavaClass("com.obledex.zxky.business.AdBusiness"))
         {
-            object[] _params = { tag };
-            return jc.CallStatic<bool>("isVideoReady", _params);
+            return jc.CallStatic<bool>("isVideoReady", tag);
         }
     }
 }
