@@ -39,8 +39,7 @@ public class Rings : MonoBehaviour
 
         AddRingRotation();
 
-        Color color = GameStats.color;
-        hole.material.color = color;
+        hole.material.color = GameStats.color;
     }
 
     public void AddSideRotation()
@@ -88,8 +87,7 @@ public class Rings : MonoBehaviour
         // spinning fully.
         if (index == 1 || index == 3)
         {
-            // Despite its name, this value is the tween duration in seconds.
-            float _dir = UnityEngine.Random.Range(5f, 10);
+            float _dur = UnityEngine.Random.Range(5f, 10);
             float start = UnityEngine.Random.Range(0f, 360f);
 
             bool isRight = UnityEngine.Random.Range(0, 2) == 0;
@@ -106,7 +104,7 @@ public class Rings : MonoBehaviour
             }
 
             ring.localRotation = Quaternion.Euler(0, isRight ? 90f : -90f, 0);
-            ring.DOLocalRotate(new Vector3(0, start, 0), _dir).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
+            ring.DOLocalRotate(new Vector3(0, start, 0), _dur).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
         }
         else
         {
@@ -123,9 +121,7 @@ public class Rings : MonoBehaviour
             }
             else
             {
-                int val = UnityEngine.Random.Range(0, 2);
-
-                if (val == 0)
+                if (UnityEngine.Random.Range(0, 2) == 0)
                 {
                     float _dur = UnityEngine.Random.Range(5f, 10f);
                     float to = UnityEngine.Random.Range(0, 2) == 0 ? 360 : -360;
@@ -162,8 +158,8 @@ public class Rings : MonoBehaviour
 
     public void CreateGem(Vector3 position)
     {
-        GameObject hitGameObject = Instantiate(gem_prefab, ring);
-        hitGameObject.transform.localPosition = position;
+        GameObject gemGameObject = Instantiate(gem_prefab, ring);
+        gemGameObject.transform.localPosition = position;
     }
 
     public void ShowPlus(float posX)

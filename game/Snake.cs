@@ -81,10 +81,8 @@ public class Snake : MonoBehaviour {
 			}
 			Vector3 currentPoint = spheres[i].transform.position;
 			Vector3 previousPoint = spheres[i - 1].transform.position;
-			// This is the plain distance, not a squared one, so it is compared directly with the
-			// gap.
-			float distanceSquared = Vector3.Distance(currentPoint, previousPoint);
-			if (distanceSquared >= distance) {
+			float currentDistance = Vector3.Distance(currentPoint, previousPoint);
+			if (currentDistance >= distance) {
 				Vector3 newPosition = (currentPoint - previousPoint).normalized * distance; // vector distance
 				spheres[i].UpdatePosition(newPosition + previousPoint);
 			}

@@ -122,9 +122,9 @@ public class Sphere : MonoBehaviour {
 					Explode();
 					snake.HitSpike();
 				} else if(GameStats.isFever) {
-					Obstacle next = collision.gameObject.GetComponent<Obstacle>();
-					if(next != null) {
-						next.Explode();
+					Obstacle obstacle = collision.gameObject.GetComponent<Obstacle>();
+					if(obstacle != null) {
+						obstacle.Explode();
 					}
 				} else {
 					Explode();
@@ -138,9 +138,9 @@ public class Sphere : MonoBehaviour {
 					snake.parent.HitRingIn();
 					
 				} else if(GameStats.isFever) {
-					Obstacle next = collision.gameObject.GetComponent<Obstacle>();
-					if(next != null) {
-						next.Explode();
+					Obstacle obstacle = collision.gameObject.GetComponent<Obstacle>();
+					if(obstacle != null) {
+						obstacle.Explode();
 					}
 				} else {
 					// With cheat on, the last sphere is never lost. The player stops moving

@@ -110,9 +110,9 @@ namespace Dalmevan.Sauce.Internal.Ads.MopubMediation
             OnAdExpiredCallback();
         }
 
-        private void OnMoPubReceivedRewardEvent(string adunit, string reward, float amount)
+        private void OnMoPubReceivedRewardEvent(string adUnit, string reward, float amount)
         {
-            if (adunit != _adUnit) return;
+            if (adUnit != _adUnit) return;
             // Reward name and amount are dropped; only the fact of a reward counts, completing
             // with true.
             OnAdReceivedRewardCallback();
